@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no fields or methods of its own.
+/// </summary>
+public class PreBanner : MonoBehaviour {
+	
+
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class Timer : MonoBehaviour {
+	
+	private UILabel myLabel;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		//change this objects text to the guage's value
+		myLabel = GetComponent<UILabel>();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Time advances by frame delta while this label exists; for example, 125.7 s shows TIME
+		// 02:06.
+		Singleton<GameManager>.Instance.SetCurrentTime( Singleton<GameManager>.Instance.GetCurrentTime() + Time.deltaTime );
+		
+		float val1 = Mathf.Floor(Singleton<GameManager>.Instance.GetCurrentTime()/60);
+		float val2 = Singleton<GameManager>.Instance.GetCurrentTime() % 60;
+		string strMinites = val1.ToString("00");
+		string strSecond = val2.ToString("00");
+		
+		myLabel.text = "TIME " + strMinites + ":" +strSecond;
+	}
+}
