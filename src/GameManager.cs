@@ -111,6 +111,7 @@ public class GameManager : Singleton<GameManager>
 	/// </summary>
 	void Update()
 	{
+		stateManager.GetCurrentState().Update();
 		if(gameTimer == 0)
 		{
 			GameManager.Instance.stateManager.PushState(GameManager.Instance.gameStates.defeat);

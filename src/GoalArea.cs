@@ -78,6 +78,8 @@ public class GoalArea : MonoBehaviour
 	{
 		if (other.gameObject.tag == "VEHICLE")
 		{
+			this.ended = true;
+			this.endTimeStart = Time.time;
 		}
 	}
 }
