@@ -49,6 +49,6 @@ public abstract class Scene : IDisposable
 	protected static void Play(int level)
 	{
 		Game.LoadLevel(level);
-		Host.Run(4f);
+		Host.Run(5f);
 	}
 }
