@@ -60,6 +60,12 @@ public static class Program
 		GameManager manager = GameManager.Instance;
 		Console.WriteLine("state " + manager.stateManager.GetCurrentState().GetType().Name + ", level " + manager.currentLevelIndex
 			+ ", time scale " + Time.timeScale + ", play " + PlayerInfo.currentPlay);
+		GameObject vehicle = GameObject.FindGameObjectWithTag("VEHICLE");
+		if (vehicle != null) {
+			Vector3 p = vehicle.transform.position;
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "vehicle at ({0:F0}, {1:F0}, {2:F0}), heading {3:F0}, camera mode {4}",
+				p.x, p.y, p.z, vehicle.transform.eulerAngles.y, PlaneController.cameraMode));
+		}
 		foreach (GameObject root in Host.Objects().Where(go => go.transform.parent == null))
 			Show(root.transform, "");
 	}

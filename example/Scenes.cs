@@ -189,7 +189,7 @@ public static class Scenes
 		Make("Sparks", ring).AddComponent<ParticleSystem>();
 		Checkpoint checkpoint = ring.AddComponent<Checkpoint>();
 		checkpoint.next = next;
-		checkpoint.normalColor = Color.white;
+		checkpoint.normalColor = new Color(1f, 1f, 1f);
 		checkpoint.activeColor = Color.green;
 		checkpoint.inactiveColor = new Color(0.5f, 0.5f, 0.5f);
 		checkpoint.activeText = Label("Text", ring, name);

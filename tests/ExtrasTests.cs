@@ -122,7 +122,7 @@ public class ExtrasTests : Scene
 		Assert.Same(chassis[0].mainTexture, chassis[2].mainTexture);
 		Vector3 heading = Find("Tractor").transform.forward;
 		Host.Run(1f);
-		Assert.Equal(Mathf.Rad2Deg, Vector3.Angle(heading, Find("Tractor").transform.forward), 1);
+		Assert.Equal(57.3f, Vector3.Angle(heading, Find("Tractor").transform.forward), 1);
 	}
 
 	[Fact]

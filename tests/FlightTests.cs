@@ -41,7 +41,7 @@ public class FlightTests : Scene
 	}
 
 	[Fact]
-	public void ArrowKeysClimbAndTurnThePlaneOnceItFlies()
+	public void ArrowKeysAndSteerButtonsClimbAndTurnAndSSlowsThePlaneAndLowersItsWheels()
 	{
 		Level();
 		Host.Key("W", true);
@@ -50,10 +50,17 @@ public class FlightTests : Scene
 		Host.Key("DownArrow", true);
 		Host.Run(0.5f);
 		Host.Key("DownArrow", false);
-		Host.Key("LeftArrow", true);
+		Host.Press(Find("SteerLeft"), true);
 		Host.Run(0.5f);
 		Assert.True(PlaneController.altitude > altitude);
 		Assert.True(Plane.forward.x < -0.05f);
+		Host.Key("W", false);
+		Host.Key("S", true);
+		Host.Run(0.5f);
+		Assert.Equal(0.5f, PlaneController.idealThrottle, 3);
+		float gearIn = Find("Gear").transform.localPosition.y;
+		Host.Run(0.5f);
+		Assert.True(Find("Gear").transform.localPosition.y < gearIn - 0.3f);
 	}
 
 	[Fact]

@@ -79,7 +79,7 @@ namespace UnityEngine
 		{
 		}
 
-		public Material(Material source)
+		internal Material(Material source)
 		{
 			name = source.name;
 			colors = new Dictionary<string, Color>(source.colors);

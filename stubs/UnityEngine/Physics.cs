@@ -137,7 +137,6 @@ namespace UnityEngine
 			if (!Physics.Cast(transform.position, -transform.up, out ray, radius + suspensionDistance, ~0, body))
 				return false;
 			hit.point = ray.point;
-			hit.normal = ray.normal;
 			hit.sidewaysSlip = body != null ? Vector3.Dot(body.velocity, transform.right) : 0f;
 			return true;
 		}
@@ -146,7 +145,6 @@ namespace UnityEngine
 	public struct WheelHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
 		public float sidewaysSlip;
 	}
 
@@ -158,7 +156,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider;
+		internal Collider collider;
 		public ContactPoint[] contacts;
 
 		public GameObject gameObject { get { return collider.gameObject; } }
@@ -171,7 +169,7 @@ namespace UnityEngine
 		public Vector3 point;
 		public Vector3 normal;
 		public float distance;
-		public Collider collider;
+		internal Collider collider;
 
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
