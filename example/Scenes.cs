@@ -216,6 +216,10 @@ public static class Scenes
 		Plane();
 	}
 
+	/// <summary>
+	/// A light plane without gravity: the plain physics has no collision response to hold a heavy one on the runway,
+	/// so it rolls and flies level until it is steered.
+	/// </summary>
 	static void Plane()
 	{
 		GameObject plane = Place(Make("Plane", null, "VEHICLE"), new Vector3(0f, 2f, 20f), Vector3.one);

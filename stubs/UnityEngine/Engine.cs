@@ -84,7 +84,7 @@ namespace UnityEngine
 			target.SendMessage("OnDrag", delta);
 		}
 
-		/// <summary>Active objects of the running scene with the given name, newest first.</summary>
+		/// <summary>The newest active object of the running scene with the given name.</summary>
 		public static GameObject Find(string name)
 		{
 			return Engine.Live().LastOrDefault(go => go.name == name);
