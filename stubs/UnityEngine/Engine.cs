@@ -98,7 +98,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.objects.ToArray())
 				if (go.transform.parent == null)
 					Engine.Kill(go);
-			Engine.objects.Clear();
 			Engine.behaviours.Clear();
 			Engine.routines.Clear();
 			Engine.doomed.Clear();
