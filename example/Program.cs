@@ -1,6 +1,6 @@
 // The start: plays the engine's part for the game's scripts on the console. It boots the game, then reads commands
-// from standard input (tap, press, release, drag, key, keyup, tilt, wait, show) and ends at Quit or at the end of
-// its input. PlayerPrefs are kept in the file named by the first argument, playerprefs.txt by default.
+// from standard input (tap, doubletap, press, release, drag, slide, key, keyup, tilt, wait, show) and ends at Quit or
+// at the end of its input. PlayerPrefs are kept in the file named by the first argument, playerprefs.txt by default.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -44,9 +44,17 @@ public static class Program
 			return;
 		}
 		if (target == null) {
-			Console.WriteLine(words.Length > 1 ? "no active object " + words[1] : "commands: tap, press, release, drag, key, keyup, tilt, wait, show");
+			Console.WriteLine(words.Length > 1 ? "no active object " + words[1] : "commands: tap, doubletap, press, release, drag, slide, key, keyup, tilt, wait, show");
 		} else if (words[0] == "tap") {
 			Host.Tap(target);
+		} else if (words[0] == "doubletap") {
+			target.SendMessage("OnDoubleClick");
+		} else if (words[0] == "slide") {
+			UISlider slider = target.GetComponent<UISlider>();
+			if (slider == null)
+				Console.WriteLine("no slider " + words[1]);
+			else
+				slider.value = Number(words[2]);
 		} else if (words[0] == "press" || words[0] == "release") {
 			Host.Press(target, words[0] == "press");
 		} else if (words[0] == "drag") {
@@ -58,13 +66,14 @@ public static class Program
 	static void Show()
 	{
 		GameManager manager = GameManager.Instance;
-		Console.WriteLine("state " + manager.stateManager.GetCurrentState().GetType().Name + ", level " + manager.currentLevelIndex
-			+ ", time scale " + Time.timeScale + ", play " + PlayerInfo.currentPlay);
+		// GameManager makes its StateManager in Start, which runs in the first frame.
+		Console.WriteLine("state " + (manager.stateManager == null ? "none yet" : manager.stateManager.GetCurrentState().GetType().Name)
+			+ ", level " + manager.currentLevelIndex + ", time scale " + Time.timeScale + ", play " + PlayerInfo.currentPlay);
 		GameObject vehicle = GameObject.FindGameObjectWithTag("VEHICLE");
 		if (vehicle != null) {
 			Vector3 p = vehicle.transform.position;
-			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "vehicle at ({0:F0}, {1:F0}, {2:F0}), heading {3:F0}, camera mode {4}",
-				p.x, p.y, p.z, vehicle.transform.eulerAngles.y, PlaneController.cameraMode));
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "vehicle at ({0:F0}, {1:F0}, {2:F0}), heading {3:F0}, camera mode {4}, orbit {5:F0}",
+				p.x, p.y, p.z, vehicle.transform.eulerAngles.y, PlaneController.cameraMode, SmoothFollow.Instance.userRotationY));
 		}
 		foreach (GameObject root in Host.Objects().Where(go => go.transform.parent == null))
 			Show(root.transform, "");

@@ -118,7 +118,9 @@ public static class Scenes
 		preClose.GetComponent<WindowPreClose>().parentWindow = preClose;
 		Button<ButtonNext>("ButtonResume", preClose).parentWindow = preClose;
 		Button<ButtonCloseGame>("ButtonQuit", preClose);
-		Button<ButtonRateMe>("ButtonRate", preClose).parentWindow = preClose;
+		ButtonRateMe rateNow = Button<ButtonRateMe>("ButtonRate", preClose);
+		rateNow.parentWindow = preClose;
+		rateNow.requireConfirm = false;
 
 		GameObject rate = prefabs.popUpRateMe = Window<PopUpRateMe>("PopupRateMe");
 		ButtonRateMe rateMe = Button<ButtonRateMe>("ButtonRate", rate);

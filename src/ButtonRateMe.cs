@@ -32,6 +32,8 @@ public class ButtonRateMe : MonoBehaviour {
 			Application.OpenURL (link);
 			// parentWindow is optional here.
 			if ( parentWindow != null){Destroy(parentWindow);}
+			Singleton<GameManager>.Instance.setPreClose(false);
+			Time.timeScale = 1;
 		} else {
 			requireConfirm = false;
 			if (spriteTextOne != null && spriteTextTwo != null) {

@@ -112,7 +112,7 @@ public class GameManager : Singleton<GameManager>
 	void Update()
 	{
 		stateManager.GetCurrentState().Update();
-		if(gameTimer == 0)
+		if(gameTimer == 0 && stateManager.GetCurrentState() == gameStates.actionPhase)
 		{
 			GameManager.Instance.stateManager.PushState(GameManager.Instance.gameStates.defeat);
 			SoundManager.Instance.StopLoopedSound();
@@ -163,6 +163,11 @@ public class GameManager : Singleton<GameManager>
 		
 		// opening the main menu window
 		Instantiate(prefabs.windowMainMenu);
+		if (PlayerInfo.currentPlay == 4 && !PlayerInfo.rateMeShown) {
+			Instantiate(prefabs.popUpRateMe);
+			PlayerInfo.rateMeShown = true;
+			PlayerInfo.SaveValues();
+		}
 
 		stateManager.PopState();
 	}

@@ -38,7 +38,7 @@ public class ActionPhase : IGameState
 	
 	public void Update()
 	{
-		
+		GameManager.Instance.gameTimer = Mathf.MoveTowards(GameManager.Instance.gameTimer, 0, Time.deltaTime);
 	}
 }
 

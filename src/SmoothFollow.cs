@@ -36,6 +36,10 @@ public class SmoothFollow : MonoBehaviour
 
 	private void FixedUpdate()
 	{
+		if (this.lockedView)
+		{
+			this.userRotationY = 0f;
+		}
 		if (this.target != null)
 		{
 			// offset.z is subtracted, so a positive z puts the camera behind, e.g. (0, 3, 8) is 3

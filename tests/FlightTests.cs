@@ -268,7 +268,8 @@ public class FlightTests : Scene
 		Assert.Equal(15f, follow.userRotationY);
 		Assert.False(follow.lockedView);
 		drag.SendMessage("OnDoubleClick");
-		Assert.True(follow.lockedView);
+		Host.Run(0.1f);
+		Assert.Equal(0f, follow.userRotationY);
 	}
 
 	[Fact]
@@ -279,7 +280,7 @@ public class FlightTests : Scene
 		Host.Run(2f);
 		Assert.Equal(Mathf.Round(PlaneController.altitude * 3.28f) + "ft", Find("Altitude").GetComponent<UILabel>().text);
 		Assert.Equal((PlaneController.distance / 100f * 0.54f).ToString("n2") + "m", Find("Distance").GetComponent<UILabel>().text);
-		Assert.Equal("5:00", Find("TimeLeft").GetComponent<UILabel>().text);
+		Assert.StartsWith("4:5", Find("TimeLeft").GetComponent<UILabel>().text);
 		Assert.StartsWith("TIME 00:0", Find("Time").GetComponent<UILabel>().text);
 		Assert.Equal("Recovered 1/2", Find("Delivery").GetComponent<UILabel>().text);
 		Assert.Null(Find("LevelTitle"));

@@ -31,6 +31,21 @@ public class GameFlowTests : Scene
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Equal(0f, Game.soundVolume);
 		Assert.Equal("accelerometer", GameManager.controlType);
+		Assert.Null(Find("PopupRateMe(Clone)"));
+	}
+
+	[Fact]
+	public void TheFourthStartOpensTheRateMePopupOnce()
+	{
+		PlayerPrefs.SetInt("CurrentPlay", 3);
+		Boot();
+		Assert.NotNull(Find("PopupRateMe(Clone)"));
+		Assert.Equal(1, PlayerPrefs.GetInt("RateMe"));
+		Host.Reset();
+		PlayerPrefs.SetInt("CurrentPlay", 3);
+		PlayerPrefs.SetInt("RateMe", 1);
+		Boot();
+		Assert.Null(Find("PopupRateMe(Clone)"));
 	}
 
 	[Fact]
@@ -65,7 +80,6 @@ public class GameFlowTests : Scene
 		Assert.IsType<ActionPhase>(State);
 		Assert.Equal(1, Game.currentLevelIndex);
 		Assert.Equal(0, Game.carsCrashed);
-		Assert.Equal(300f, Game.gameTimer);
 		Assert.False(GameObject.FindGameObjectWithTag("VEHICLE").rigidbody.isKinematic);
 		Assert.NotNull(Find("HUD"));
 		Assert.Equal(1f, Time.timeScale);
@@ -112,14 +126,16 @@ public class GameFlowTests : Scene
 	{
 		Boot();
 		Play(2);
-		Game.gameTimer = 0;
-		Host.Run(0.02f);
-		Assert.NotNull(Find("WindowFailure(Clone)"));
+		Game.gameTimer = 0.5f;
+		Host.Run(2f);
+		Assert.Equal(0f, Game.gameTimer);
+		Assert.Single(Host.Objects(), go => go.name == "WindowFailure(Clone)");
 		Assert.Equal(1, Game.defeatCrashAmount);
 		Tap("ButtonRetry");
 		Host.Run(4f);
 		Assert.Equal(2, Game.currentLevelIndex);
 		Assert.IsType<ActionPhase>(State);
+		Assert.InRange(Game.gameTimer, 299f, 300f);
 		Assert.Null(Find("WindowFailure(Clone)"));
 	}
 
@@ -140,11 +156,13 @@ public class GameFlowTests : Scene
 		Boot();
 		Play(1);
 		SoundManager.Instance.PlayLoopedSound("Engine", 1f);
-		Game.stateManager.PushState(Game.gameStates.defeat);
+		Game.gameTimer = 0;
+		Host.Run(0.02f);
 		Tap("ButtonMenu");
 		Assert.False(SoundManager.Instance.GetComponent<AudioSource>().isPlaying);
 		Host.Run(4f);
 		Assert.IsType<Initial>(State);
+		Assert.Null(Find("WindowFailure(Clone)"));
 		Assert.NotNull(GameObject.FindGameObjectWithTag("ROTATING"));
 		Assert.NotNull(Find("WindowLevelSelection(Clone)"));
 	}
@@ -183,7 +201,7 @@ public class GameFlowTests : Scene
 	}
 
 	[Fact]
-	public void PreCloseResumesOnNextAndQuitsOnClose()
+	public void PreCloseResumesOnNextOrRateAndQuitsOnClose()
 	{
 		Boot();
 		Host.Key("Escape", true);
@@ -191,6 +209,13 @@ public class GameFlowTests : Scene
 		Tap("ButtonResume");
 		Host.Run(0.1f);
 		Assert.Null(Find("WindowPreClose(Clone)"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Game.isPreCloseOpen());
+		Host.Key("Escape", false);
+		Host.Key("Escape", true);
+		Host.Run(0.1f);
+		Tap("ButtonRate");
+		Assert.Contains("Application.OpenURL market://", Log);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Game.isPreCloseOpen());
 		Host.Key("Escape", false);
