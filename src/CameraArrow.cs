@@ -47,6 +47,10 @@ public class CameraArrow : MonoBehaviour
 				// Eases toward the target rotation at 20 times the frame time.
 				this.arrow.rotation = Quaternion.Slerp(this.arrow.rotation, rotation, Time.deltaTime * 20f);
 			}
+			else
+			{
+				this.arrow.gameObject.SetActive(false);
+			}
 			// compassOrient is flattened into the compass plane before aiming.
 			Vector3 vector = this.compass.InverseTransformDirection(this.compassOrient);
 			vector.y = 0f;

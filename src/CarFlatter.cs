@@ -88,7 +88,7 @@ public class CarFlatter : MonoBehaviour
 		if (this.works)
 		{
 			// Slow or upward motion still presses with a factor of at least 1.
-			ySpeed = Mathf.Clamp(ySpeed, 1f, 100f);
+			ySpeed = Mathf.Clamp(-ySpeed, 1f, 100f);
 			// Alignment 0.5 or more (within 60 degrees) flattens fully; 0 to 0.5 flattens less;
 			// negative does nothing.
 			float num = Vector3.Dot(Vector3.Normalize(-dir), v);

@@ -23,8 +23,8 @@ public class PhyshicsMovement : MonoBehaviour
 	{
 		if (Singleton<GameManager>.Instance.accelerating)
 		{
-			// Force is applied along world forward, not the vehicle's own forward.
-			this.myRigidBody.AddForce(this.speed * Vector3.forward);
+			// Force is applied along the vehicle's own forward.
+			this.myRigidBody.AddForce(this.speed * base.transform.forward);
 		}
 		// Steering applies only above 1 unit per second, so a stopped vehicle does not turn.
 		if (base.rigidbody.velocity.magnitude > 1f)

@@ -658,7 +658,7 @@ public class PlaneController : MonoBehaviour
 
 			foreach(Transform one in blurBlades1)
 			{
-				one.Rotate(Vector3.forward * regularBladeSpeed * ((propellerThrottle - 0.05f)/0.35f) * Time.deltaTime, Space.Self);
+				one.Rotate(Vector3.forward * blurBlades1Speed * ((propellerThrottle - 0.05f)/0.35f) * Time.deltaTime, Space.Self);
 			}
 
 		}
@@ -676,7 +676,7 @@ public class PlaneController : MonoBehaviour
 
 			foreach(Transform one in blurBlades2)
 			{
-				one.Rotate(Vector3.forward * regularBladeSpeed * ((propellerThrottle - 0.4f)/0.45f)  * Time.deltaTime, Space.Self);
+				one.Rotate(Vector3.forward * blurBlades2Speed * ((propellerThrottle - 0.4f)/0.45f)  * Time.deltaTime, Space.Self);
 			}
 		}
 	}
@@ -734,7 +734,7 @@ public class PlaneController : MonoBehaviour
 
 			if(dotForward < 0)
 			{
-				Quaternion qTmp = Quaternion.FromToRotation(transform.up, hit.normal);
+				Quaternion qTmp = Quaternion.FromToRotation(transform.up, groundNrm);
 				Quaternion targetRotation = qTmp * transform.rotation;
 				transform.rotation = targetRotation;
 			}

@@ -77,13 +77,16 @@ public class SmoothFollow : MonoBehaviour
 			else
 			{
 				// A positionSpeed of zero or less snaps straight to the target position.
-				base.transform.position = b2 + this.target.up + this.target.forward;
+				base.transform.position = b2 + this.target.up * this.correctionOffsetY + this.target.forward * this.correctionOffsetZ;
 			}
 			if (this.rotationSpeed > 0f)
 			{
 				base.transform.rotation = Quaternion.Slerp(base.transform.rotation, this.target.rotation, Time.deltaTime * this.rotationSpeed);
 			}
-			base.transform.rotation = this.target.rotation;
+			else
+			{
+				base.transform.rotation = this.target.rotation;
+			}
 		}
 	}
 }

@@ -253,7 +253,7 @@ public class SoundManager : MonoBehaviour {
 		float startVolume = musicInstance.volume; // recovering de volume
 		while (musicInstance != null && (musicInstance.isPlaying && fadingMusicName == currentMusicName)) {
 			if (musicInstance.volume > 0.01f) {
-				musicInstance.volume -= 0.01f * Time.deltaTime;
+				musicInstance.volume -= 0.01f;
 			} else {
 				StopMusic();
 				musicInstance.volume = startVolume;

@@ -42,7 +42,7 @@ public class SteeringWheel : MonoBehaviour
 		if(!isPressed){
 		 	lerpToZero = true;
 		}
-		isPressed = !isPressed;
+		this.isPressed = isPressed;
 	}
 
 	private const float TIME_TO_RESET_ANGLE = 0.5f;
@@ -61,11 +61,11 @@ public class SteeringWheel : MonoBehaviour
 			if (isPressed == false) {
 				if (lerpToZero) {
 					// Over 0.5 s the total eases to 0, and the angle eases to 360 if the total was
-					// positive, otherwise to 0.
+					// negative, otherwise to 0.
 					if (timeToLerp <= 1) {
 						timeToLerp += Time.deltaTime / TOTAL_LERP_TIME;
 						float angle = transform.localRotation.eulerAngles.z;
-						if(lerpStartAcum > 0)
+						if(lerpStartAcum < 0)
 							angle = Mathf.Lerp (lerpStartAngle, MAX_ACUM_ANGLE, timeToLerp);
 						else
 							angle = Mathf.Lerp (lerpStartAngle, 0, timeToLerp);

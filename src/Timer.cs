@@ -15,11 +15,11 @@ public class Timer : MonoBehaviour {
 	void Update () 
 	{
 		// Time advances by frame delta while this label exists; for example, 125.7 s shows TIME
-		// 02:06.
+		// 02:05.
 		Singleton<GameManager>.Instance.SetCurrentTime( Singleton<GameManager>.Instance.GetCurrentTime() + Time.deltaTime );
 		
 		float val1 = Mathf.Floor(Singleton<GameManager>.Instance.GetCurrentTime()/60);
-		float val2 = Singleton<GameManager>.Instance.GetCurrentTime() % 60;
+		float val2 = Mathf.Floor(Singleton<GameManager>.Instance.GetCurrentTime() % 60);
 		string strMinites = val1.ToString("00");
 		string strSecond = val2.ToString("00");
 		

@@ -107,6 +107,8 @@ public class ExtrasTests : Scene
 		sound.FadeOutMusic();
 		Host.Run(1f);
 		Assert.True(music.volume < 1f);
+		Host.Run(1.5f);
+		Assert.False(music.isPlaying);
 	}
 
 	[Fact]
@@ -203,6 +205,12 @@ public class ExtrasTests : Scene
 		Host.Drag(wheel, new Vector2(700f, 700f));
 		Assert.Equal(50f, Game.acumWheelRotation);
 		Host.Press(wheel, false);
+		Host.Run(0.1f);
+		Assert.Equal(40f, wheel.transform.localEulerAngles.z, 1);
+		Host.Press(wheel, true);
+		Host.Run(0.2f);
+		Assert.Equal(40f, Game.acumWheelRotation, 1);
+		Host.Press(wheel, false);
 		Host.Run(0.6f);
 		Assert.Equal(0f, Game.acumWheelRotation);
 	}
@@ -220,6 +228,7 @@ public class ExtrasTests : Scene
 		Host.Run(0.5f);
 		Assert.True(car.velocity.z > 20f);
 		Assert.True(car.transform.forward.x < -0.1f);
+		Assert.True(car.velocity.x < 0f);
 		car.GetComponent<PhyshicsMovement>().PressBrake();
 		Assert.Equal(0f, car.velocity.magnitude);
 	}

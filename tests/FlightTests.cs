@@ -254,7 +254,7 @@ public class FlightTests : Scene
 		Assert.Equal(new Vector3(0f, 45f, 130f), follow.offset);
 		Tap("ButtonCamera");
 		Host.Run(0.1f);
-		Assert.True(Vector3.Distance(Plane.position + new Vector3(0f, 6f, 51f), follow.transform.position) < 0.01f);
+		Assert.True(Vector3.Distance(Plane.position + new Vector3(0f, 5f, 50f), follow.transform.position) < 0.01f);
 		Tap("ButtonCamera");
 		Assert.Equal(0, PlaneController.cameraMode);
 		Host.Run(3f);
