@@ -21,25 +21,25 @@ public class Arrow : MonoBehaviour
 	{
 		if (this.player != null && Checkpoint.current != null)
 		{
-			Vector3 vector = this.player.position - Checkpoint.current.transform.position;
+			Vector3 toPlayer = this.player.position - Checkpoint.current.transform.position;
 			// Vector runs from checkpoint to player, flattened to the ground plane.
-			Vector3 a = Vector3.Normalize(new Vector3(vector.x, 0f, vector.z));
-			Vector3 b = Vector3.Normalize(new Vector3(this.player.forward.x, 0f, this.player.forward.z));
-			float num = this.SignedAngleBetween(b, a, Vector3.up);
+			Vector3 flatToPlayer = Vector3.Normalize(new Vector3(toPlayer.x, 0f, toPlayer.z));
+			Vector3 flatForward = Vector3.Normalize(new Vector3(this.player.forward.x, 0f, this.player.forward.z));
+			float angle = this.SignedAngleBetween(flatForward, flatToPlayer, Vector3.up);
 			// The extra 180 degrees flips it to point at the checkpoint rather than away.
-			base.transform.localEulerAngles = new Vector3(0f, 0f, -num + 180f);
-			float num2 = Vector3.Distance(this.player.position, Checkpoint.current.transform.position) - 1f;
+			base.transform.localEulerAngles = new Vector3(0f, 0f, -angle + 180f);
+			float distance = Vector3.Distance(this.player.position, Checkpoint.current.transform.position) - 1f;
 			// 3000 / (distance - 1): at 6001 units t is 0.5, and within 3001 units t is 1.
-			float t = Mathf.Clamp01(3000f / num2);
+			float t = Mathf.Clamp01(3000f / distance);
 			this.widget.color = this.arrowGradient.Evaluate(t);
 		}
 		else
 		{
 			// The vehicle is looked up by tag each frame until one exists.
-			GameObject gameObject = GameObject.FindGameObjectWithTag("VEHICLE");
-			if (gameObject != null)
+			GameObject vehicle = GameObject.FindGameObjectWithTag("VEHICLE");
+			if (vehicle != null)
 			{
-				this.player = gameObject.transform;
+				this.player = vehicle.transform;
 			}
 		}
 	}
@@ -49,9 +49,8 @@ public class Arrow : MonoBehaviour
 	/// </summary>
 	private float SignedAngleBetween(Vector3 a, Vector3 b, Vector3 n)
 	{
-		float num = Vector3.Angle(a, b);
-		float num2 = Mathf.Sign(Vector3.Dot(n, Vector3.Cross(a, b)));
-		float result = num * num2;
-		return result;
+		float angle = Vector3.Angle(a, b);
+		float sign = Mathf.Sign(Vector3.Dot(n, Vector3.Cross(a, b)));
+		return angle * sign;
 	}
 }

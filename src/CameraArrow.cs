@@ -27,22 +27,22 @@ public class CameraArrow : MonoBehaviour
 	{
 		if (this.arrow)
 		{
-			Transform transform = null;
+			Transform target = null;
 			if (Checkpoint.current != null)
 			{
-				transform = Checkpoint.current.transform;
+				target = Checkpoint.current.transform;
 			}
-			if (transform != null)
+			if (target != null)
 			{
 				this.arrow.gameObject.SetActive(true);
 				// The target is flattened into the arrow's own plane, so the arrow only yaws.
-				Vector3 position = this.arrow.InverseTransformPoint(transform.position);
+				Vector3 position = this.arrow.InverseTransformPoint(target.position);
 				position.y = 0f;
 				position = this.arrow.TransformPoint(position);
 				Quaternion rotation = Quaternion.LookRotation(position - this.arrow.position, base.transform.TransformDirection(this.arrowUp));
-				float num = Vector3.Distance(base.transform.position, transform.position) - 1f;
+				float distance = Vector3.Distance(base.transform.position, target.position) - 1f;
 				// 1000 / (distance - 1): at 2001 units t is 0.5, and within 1001 units t is 1.
-				float t = Mathf.Clamp01(1000f / num);
+				float t = Mathf.Clamp01(1000f / distance);
 				this.colorElement.material.SetColor("_Color", this.arrowGradient.Evaluate(t));
 				// Eases toward the target rotation at 20 times the frame time.
 				this.arrow.rotation = Quaternion.Slerp(this.arrow.rotation, rotation, Time.deltaTime * 20f);
@@ -52,11 +52,11 @@ public class CameraArrow : MonoBehaviour
 				this.arrow.gameObject.SetActive(false);
 			}
 			// compassOrient is flattened into the compass plane before aiming.
-			Vector3 vector = this.compass.InverseTransformDirection(this.compassOrient);
-			vector.y = 0f;
-			vector = this.compass.TransformDirection(vector);
-			Quaternion rotation2 = Quaternion.LookRotation(vector, base.transform.TransformDirection(this.compassUp));
-			this.compass.rotation = Quaternion.Slerp(this.compass.rotation, rotation2, Time.deltaTime * 40f);
+			Vector3 orient = this.compass.InverseTransformDirection(this.compassOrient);
+			orient.y = 0f;
+			orient = this.compass.TransformDirection(orient);
+			Quaternion compassRotation = Quaternion.LookRotation(orient, base.transform.TransformDirection(this.compassUp));
+			this.compass.rotation = Quaternion.Slerp(this.compass.rotation, compassRotation, Time.deltaTime * 40f);
 		}
 	}
 }

@@ -12,10 +12,10 @@ public class CarCrasher : MonoBehaviour
 		if (!this.crashed)
 		{
 			// Path following stops before physics takes over the body.
-			PathFollowerBridge component = base.GetComponent<PathFollowerBridge>();
-			if (component != null)
+			PathFollowerBridge pathFollower = base.GetComponent<PathFollowerBridge>();
+			if (pathFollower != null)
 			{
-				component.StopFollow();
+				pathFollower.StopFollow();
 			}
 			this.crashed = true;
 			if (base.rigidbody != null)

@@ -18,21 +18,21 @@ public class CarFlatter : MonoBehaviour
 	/// </summary>
 	private void OnCollisionStay(Collision col)
 	{
-		CarFlatter component = col.gameObject.GetComponent<CarFlatter>();
-		Vector3 zero = Vector3.zero;
+		CarFlatter otherFlatter = col.gameObject.GetComponent<CarFlatter>();
+		Vector3 contactCenter = Vector3.zero;
 		for (int i = 0; i < col.contacts.Length; i++)
 		{
-			zero += col.contacts[i].point;
+			contactCenter += col.contacts[i].point;
 		}
-		zero /= (float)col.contacts.Length;
+		contactCenter /= col.contacts.Length;
 		// The player presses with its own mass; another flattener adds its carried flatWeight.
 		if (col.transform.tag == "VEHICLE")
 		{
-			this.Flat(base.transform.position - zero, col.rigidbody.mass, col.rigidbody.velocity.y, true);
+			this.Flat(base.transform.position - contactCenter, col.rigidbody.mass, col.rigidbody.velocity.y, true);
 		}
-		else if (component && component.flatWeight > 0f && !col.rigidbody.isKinematic)
+		else if (otherFlatter && otherFlatter.flatWeight > 0f && !col.rigidbody.isKinematic)
 		{
-			this.Flat(base.transform.position - zero, col.rigidbody.mass + component.flatWeight, col.rigidbody.velocity.y, false);
+			this.Flat(base.transform.position - contactCenter, col.rigidbody.mass + otherFlatter.flatWeight, col.rigidbody.velocity.y, false);
 		}
 	}
 
@@ -62,8 +62,7 @@ public class CarFlatter : MonoBehaviour
 			if (localScale.x == this.flatScale.x && localScale.y == this.flatScale.y && localScale.z == this.flatScale.z && this.works)
 			{
 				this.works = false;
-				GameManager instance = Singleton<GameManager>.Instance;
-				instance.carsCrashed++;
+				Singleton<GameManager>.Instance.carsCrashed++;
 			}
 			base.transform.localScale = localScale;
 			// The squash rate decays by 5 per second.
@@ -84,33 +83,33 @@ public class CarFlatter : MonoBehaviour
 	{
 		// Squash axis in world space, e.g. flatScale (1, 0.2, 1) gives the local up axis.
 		Vector3 direction = Vector3.Normalize(Vector3.one - this.flatScale);
-		Vector3 v = base.transform.TransformDirection(direction);
+		Vector3 squashAxis = base.transform.TransformDirection(direction);
 		if (this.works)
 		{
 			// Slow or upward motion still presses with a factor of at least 1.
 			ySpeed = Mathf.Clamp(-ySpeed, 1f, 100f);
 			// Alignment 0.5 or more (within 60 degrees) flattens fully; 0 to 0.5 flattens less;
 			// negative does nothing.
-			float num = Vector3.Dot(Vector3.Normalize(-dir), v);
-			float num2 = 0f;
-			if (num >= 0.5f)
+			float alignment = Vector3.Dot(Vector3.Normalize(-dir), squashAxis);
+			float push = 0f;
+			if (alignment >= 0.5f)
 			{
 				// E.g. flatSpeed 1, weight 1000, alignment 1, ySpeed 1 gives 50, then
 				// AddFlat(0.1).
-				num2 = this.flatSpeed * weight * Mathf.Clamp01(num) * ySpeed * 0.05f;
-				this.AddFlat(num2 * 0.002f);
-				this.flatWeight = weight * Mathf.Clamp01(num);
+				push = this.flatSpeed * weight * Mathf.Clamp01(alignment) * ySpeed * 0.05f;
+				this.AddFlat(push * 0.002f);
+				this.flatWeight = weight * Mathf.Clamp01(alignment);
 			}
-			else if (num >= 0f)
+			else if (alignment >= 0f)
 			{
-				num2 = this.flatSpeed * weight * ySpeed * 0.02f;
-				this.AddFlat(num2 * 0.002f);
+				push = this.flatSpeed * weight * ySpeed * 0.02f;
+				this.AddFlat(push * 0.002f);
 			}
 		}
 		else if (isPlayer)
 		{
 			// Once fully flat, only the player sets flatWeight, to an alignment from 0 to 1.
-			this.flatWeight = Mathf.Clamp01(Vector3.Dot(Vector3.Normalize(-dir), v));
+			this.flatWeight = Mathf.Clamp01(Vector3.Dot(Vector3.Normalize(-dir), squashAxis));
 		}
 	}
 }

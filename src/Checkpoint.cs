@@ -118,12 +118,10 @@ public class Checkpoint : MonoBehaviour
 			{
 				this.particles.Play();
 			}
-			Renderer[] array = this.rends;
-			for (int i = 0; i < array.Length; i++)
+			foreach (Renderer rend in this.rends)
 			{
-				Renderer renderer = array[i];
 				// Renderer.material gives each renderer its own material instance.
-				renderer.material.SetColor("_TintColor", this.activeColor);
+				rend.material.SetColor("_TintColor", this.activeColor);
 			}
 			if (this.activeText != null)
 			{
@@ -139,20 +137,16 @@ public class Checkpoint : MonoBehaviour
 		}
 		else if (this.state)
 		{
-			Renderer[] array = this.rends;
-			for (int i = 0; i < array.Length; i++)
+			foreach (Renderer rend in this.rends)
 			{
-				Renderer renderer2 = array[i];
-				renderer2.material.SetColor("_TintColor", this.normalColor);
+				rend.material.SetColor("_TintColor", this.normalColor);
 			}
 		}
 		else
 		{
-			Renderer[] array = this.rends;
-			for (int i = 0; i < array.Length; i++)
+			foreach (Renderer rend in this.rends)
 			{
-				Renderer renderer3 = array[i];
-				renderer3.material.SetColor("_TintColor", this.inactiveColor);
+				rend.material.SetColor("_TintColor", this.inactiveColor);
 			}
 		}
 		// Particles and text are shown only on the current checkpoint.
@@ -195,10 +189,10 @@ public class Checkpoint : MonoBehaviour
 		// checkpoint.
 		if (this.state && col.tag == "VEHICLE" && Checkpoint.current != this)
 		{
-			PlaneController component = col.GetComponent<PlaneController>();
-			if (component != null)
+			PlaneController plane = col.GetComponent<PlaneController>();
+			if (plane != null)
 			{
-				component.LoadCheckpoint();
+				plane.LoadCheckpoint();
 			}
 		}
 	}
@@ -208,8 +202,8 @@ public class Checkpoint : MonoBehaviour
 		// Clearing needs the vehicle inside the trigger, and landed if requirePlayerToLand is set.
 		if (this.state && col.tag == "VEHICLE" && Checkpoint.current == this)
 		{
-			PlaneController component = col.GetComponent<PlaneController>();
-			if (component != null && (component.IsLanded() || !this.requirePlayerToLand))
+			PlaneController plane = col.GetComponent<PlaneController>();
+			if (plane != null && (plane.IsLanded() || !this.requirePlayerToLand))
 			{
 				if (this.next != null)
 				{
@@ -226,7 +220,7 @@ public class Checkpoint : MonoBehaviour
 				{
 					base.StartCoroutine(this.PlayChatter());
 				}
-				component.CheckpointSave(base.transform.position, base.transform.rotation, this.minThrottle);
+				plane.CheckpointSave(base.transform.position, base.transform.rotation, this.minThrottle);
 				// Cleared so this checkpoint cannot fire again and draws its inactive colour.
 				this.state = false;
 			}

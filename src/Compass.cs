@@ -18,27 +18,26 @@ public class Compass : MonoBehaviour
 	{
 		if (this.player != null)
 		{
-			Vector3 a = Vector3.Normalize(new Vector3(this.player.forward.x, 0f, this.player.forward.z));
+			Vector3 flatForward = Vector3.Normalize(new Vector3(this.player.forward.x, 0f, this.player.forward.z));
 			// Angle from the flattened heading to compassOrient; negated so the dial
 			// counter-rotates.
-			float num = this.SignedAngleBetween(a, this.compassOrient, Vector3.up);
-			base.transform.localEulerAngles = new Vector3(0f, 0f, -num);
+			float angle = this.SignedAngleBetween(flatForward, this.compassOrient, Vector3.up);
+			base.transform.localEulerAngles = new Vector3(0f, 0f, -angle);
 		}
 		else
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("VEHICLE");
-			if (gameObject != null)
+			GameObject vehicle = GameObject.FindGameObjectWithTag("VEHICLE");
+			if (vehicle != null)
 			{
-				this.player = gameObject.transform;
+				this.player = vehicle.transform;
 			}
 		}
 	}
 
 	private float SignedAngleBetween(Vector3 a, Vector3 b, Vector3 n)
 	{
-		float num = Vector3.Angle(a, b);
-		float num2 = Mathf.Sign(Vector3.Dot(n, Vector3.Cross(a, b)));
-		float result = num * num2;
-		return result;
+		float angle = Vector3.Angle(a, b);
+		float sign = Mathf.Sign(Vector3.Dot(n, Vector3.Cross(a, b)));
+		return angle * sign;
 	}
 }

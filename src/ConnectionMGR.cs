@@ -26,11 +26,11 @@ public class ConnectionMGR
 	/// </summary>
 	public static void check()
 	{
-		AndroidJavaObject androidJavaObject = null;
+		AndroidJavaObject connectivityManager = null;
 		try
 		{
-			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getSystemService", new object[]
+			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			connectivityManager = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getSystemService", new object[]
 			{
 				"connectivity"
 			});
@@ -39,24 +39,24 @@ public class ConnectionMGR
 		{
 			ConnectionMGR.Log("no connectivityManager");
 		}
-		if (androidJavaObject != null)
+		if (connectivityManager != null)
 		{
 			// Disposing releases the Java object reference.
-			using (androidJavaObject)
+			using (connectivityManager)
 			{
-				AndroidJavaObject androidJavaObject2 = null;
+				AndroidJavaObject networkInfo = null;
 				try
 				{
-					androidJavaObject2 = androidJavaObject.Call<AndroidJavaObject>("getActiveNetworkInfo", new object[0]);
+					networkInfo = connectivityManager.Call<AndroidJavaObject>("getActiveNetworkInfo", new object[0]);
 				}
 				catch
 				{
 					ConnectionMGR.Log("no activeNetworkInfo");
 				}
-				if (androidJavaObject2 != null)
+				if (networkInfo != null)
 				{
 					// Reports the Java isConnected value of the active network.
-					ConnectionMGR.HasInternet = androidJavaObject2.Call<bool>("isConnected", new object[0]);
+					ConnectionMGR.HasInternet = networkInfo.Call<bool>("isConnected", new object[0]);
 				}
 				else
 				{

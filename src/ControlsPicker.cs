@@ -19,32 +19,24 @@ public class ControlsPicker : MonoBehaviour
 		if (GameManager.controlType == "accelerometer")
 		{
 			// Hides one set before showing the other, so both sets are never active together.
-			GameObject[] array = this.touchControls;
-			for (int i = 0; i < array.Length; i++)
+			foreach (GameObject control in this.touchControls)
 			{
-				GameObject gameObject = array[i];
-				gameObject.SetActive(false);
+				control.SetActive(false);
 			}
-			GameObject[] array2 = this.accelerometerControls;
-			for (int i = 0; i < array2.Length; i++)
+			foreach (GameObject control in this.accelerometerControls)
 			{
-				GameObject gameObject2 = array2[i];
-				gameObject2.SetActive(true);
+				control.SetActive(true);
 			}
 		}
 		else
 		{
-			GameObject[] array3 = this.touchControls;
-			for (int i = 0; i < array3.Length; i++)
+			foreach (GameObject control in this.touchControls)
 			{
-				GameObject gameObject3 = array3[i];
-				gameObject3.SetActive(true);
+				control.SetActive(true);
 			}
-			GameObject[] array4 = this.accelerometerControls;
-			for (int i = 0; i < array4.Length; i++)
+			foreach (GameObject control in this.accelerometerControls)
 			{
-				GameObject gameObject4 = array4[i];
-				gameObject4.SetActive(false);
+				control.SetActive(false);
 			}
 		}
 	}
@@ -57,32 +49,24 @@ public class ControlsPicker : MonoBehaviour
 			this.ctr = GameManager.controlType;
 			if (GameManager.controlType == "accelerometer")
 			{
-				GameObject[] array = this.touchControls;
-				for (int i = 0; i < array.Length; i++)
+				foreach (GameObject control in this.touchControls)
 				{
-					GameObject gameObject = array[i];
-					gameObject.SetActive(false);
+					control.SetActive(false);
 				}
-				GameObject[] array2 = this.accelerometerControls;
-				for (int i = 0; i < array2.Length; i++)
+				foreach (GameObject control in this.accelerometerControls)
 				{
-					GameObject gameObject2 = array2[i];
-					gameObject2.SetActive(true);
+					control.SetActive(true);
 				}
 			}
 			else
 			{
-				GameObject[] array3 = this.touchControls;
-				for (int i = 0; i < array3.Length; i++)
+				foreach (GameObject control in this.touchControls)
 				{
-					GameObject gameObject3 = array3[i];
-					gameObject3.SetActive(true);
+					control.SetActive(true);
 				}
-				GameObject[] array4 = this.accelerometerControls;
-				for (int i = 0; i < array4.Length; i++)
+				foreach (GameObject control in this.accelerometerControls)
 				{
-					GameObject gameObject4 = array4[i];
-					gameObject4.SetActive(false);
+					control.SetActive(false);
 				}
 			}
 		}

@@ -57,13 +57,13 @@ public class GoalArea : MonoBehaviour
 		{
 			if (this.nextGoal != null && this.nextGoal.gameObject.activeSelf)
 			{
-				Vector3 a = Vector3.Normalize(this.nextGoal.transform.position - base.transform.position);
-				float num = Vector3.Distance(base.transform.position, this.nextGoal.transform.position);
+				Vector3 direction = Vector3.Normalize(this.nextGoal.transform.position - base.transform.position);
+				float distance = Vector3.Distance(base.transform.position, this.nextGoal.transform.position);
 				// Ten segments from red to green show the direction toward the next goal.
 				for (int i = 0; i < 10; i++)
 				{
-					Gizmos.color = Color.Lerp(Color.red, Color.green, (float)i / 9f);
-					Gizmos.DrawRay(base.transform.position + a * (num / 10f) * (float)i, a * (num / 10f));
+					Gizmos.color = Color.Lerp(Color.red, Color.green, i / 9f);
+					Gizmos.DrawRay(base.transform.position + direction * (distance / 10f) * i, direction * (distance / 10f));
 				}
 			}
 			if (this.carRequired != null)

@@ -29,11 +29,11 @@ public class PhyshicsMovement : MonoBehaviour
 		// Steering applies only above 1 unit per second, so a stopped vehicle does not turn.
 		if (base.rigidbody.velocity.magnitude > 1f)
 		{
-			float num = Mathf.Sign(Singleton<GameManager>.Instance.acumWheelRotation);
-			float num2 = Mathf.Abs(Singleton<GameManager>.Instance.acumWheelRotation);
+			float steerSign = Mathf.Sign(Singleton<GameManager>.Instance.acumWheelRotation);
+			float steerAmount = Mathf.Abs(Singleton<GameManager>.Instance.acumWheelRotation);
 			// Wheel input is clamped to 200 and scaled by speed, e.g. 300, speed 10, steeringSpeed
 			// 0.00001 gives 0.02.
-			float angle = -1f * num * Mathf.Clamp(num2, 0f, 200f) * this.steeringSpeed * base.rigidbody.velocity.magnitude;
+			float angle = -1f * steerSign * Mathf.Clamp(steerAmount, 0f, MAX_STEER_ANG) * this.steeringSpeed * base.rigidbody.velocity.magnitude;
 			base.transform.RotateAround(Vector3.up, angle);
 		}
 	}

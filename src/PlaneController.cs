@@ -377,27 +377,27 @@ public class PlaneController : MonoBehaviour
 			float rearWheelF = 1;
 			float rearWheelR = 1;
 
-			bool frontGrounded = frontWheels[0].GetGroundHit(out hit);
+			bool frontWheelFGrounded = frontWheels[0].GetGroundHit(out hit);
 
-			if(frontGrounded)
+			if(frontWheelFGrounded)
 			{
 				frontWheelF = (-frontWheels[0].transform.InverseTransformPoint(hit.point).y - frontWheels[0].radius) / frontWheels[0].suspensionDistance;
 			}
 
-			bool rearGrounded = frontWheels[1].GetGroundHit(out hit);
-			if(rearGrounded)
+			bool frontWheelRGrounded = frontWheels[1].GetGroundHit(out hit);
+			if(frontWheelRGrounded)
 			{
 				frontWheelR = (-frontWheels[1].transform.InverseTransformPoint(hit.point).y - frontWheels[1].radius) / frontWheels[1].suspensionDistance;
 			}
 
-			bool frontGrounded1 = rearWheels[0].GetGroundHit(out hit);
-			if(frontGrounded1)
+			bool rearWheelFGrounded = rearWheels[0].GetGroundHit(out hit);
+			if(rearWheelFGrounded)
 			{
 				rearWheelF = (-rearWheels[0].transform.InverseTransformPoint(hit.point).y - rearWheels[0].radius) / rearWheels[0].suspensionDistance;
 			}
 
-			bool rearGrounded1 = rearWheels[1].GetGroundHit(out hit);
-			if(rearGrounded1)
+			bool rearWheelRGrounded = rearWheels[1].GetGroundHit(out hit);
+			if(rearWheelRGrounded)
 			{
 				rearWheelR = (-rearWheels[1].transform.InverseTransformPoint(hit.point).y - rearWheels[1].radius) / rearWheels[1].suspensionDistance;
 			}

@@ -44,20 +44,20 @@ public class SmoothFollow : MonoBehaviour
 		{
 			// offset.z is subtracted, so a positive z puts the camera behind, e.g. (0, 3, 8) is 3
 			// up and 8 back.
-			Vector3 vector = this.offset.x * this.target.right + this.offset.y * this.target.up - this.offset.z * this.target.forward;
+			Vector3 worldOffset = this.offset.x * this.target.right + this.offset.y * this.target.up - this.offset.z * this.target.forward;
 			// userRotationY orbits the desired position around the target's up axis.
-			Vector3 b2 = this.target.position + Quaternion.AngleAxis(this.userRotationY, this.target.up) * vector;
+			Vector3 desiredPosition = this.target.position + Quaternion.AngleAxis(this.userRotationY, this.target.up) * worldOffset;
 			RaycastHit raycastHit;
-			if (Physics.Linecast(this.target.position, b2, out raycastHit, this.mask))
+			if (Physics.Linecast(this.target.position, desiredPosition, out raycastHit, this.mask))
 			{
-				float num = Vector3.Dot(raycastHit.normal, this.target.forward);
-				float num2 = Vector3.Dot(this.target.forward, Vector3.up);
+				float surfaceFacing = Vector3.Dot(raycastHit.normal, this.target.forward);
+				float noseUp = Vector3.Dot(this.target.forward, Vector3.up);
 				// A surface facing forward with the nose raised lifts the camera; otherwise it
 				// snaps 0.1 off the surface.
-				if (num >= 0.2f && num2 > 0.2f)
+				if (surfaceFacing >= 0.2f && noseUp > 0.2f)
 				{
-					this.correctionOffsetY = 5f * num2;
-					this.correctionOffsetZ = this.offset.z * num2;
+					this.correctionOffsetY = 5f * noseUp;
+					this.correctionOffsetZ = this.offset.z * noseUp;
 				}
 				else
 				{
@@ -72,12 +72,12 @@ public class SmoothFollow : MonoBehaviour
 			if (this.positionSpeed > 0f)
 			{
 				// In FixedUpdate, Time.deltaTime returns the fixed step.
-				base.transform.position = Vector3.Lerp(base.transform.position, b2 + this.target.up * this.correctionOffsetY + this.target.forward * this.correctionOffsetZ, Time.deltaTime * this.positionSpeed);
+				base.transform.position = Vector3.Lerp(base.transform.position, desiredPosition + this.target.up * this.correctionOffsetY + this.target.forward * this.correctionOffsetZ, Time.deltaTime * this.positionSpeed);
 			}
 			else
 			{
 				// A positionSpeed of zero or less snaps straight to the target position.
-				base.transform.position = b2 + this.target.up * this.correctionOffsetY + this.target.forward * this.correctionOffsetZ;
+				base.transform.position = desiredPosition + this.target.up * this.correctionOffsetY + this.target.forward * this.correctionOffsetZ;
 			}
 			if (this.rotationSpeed > 0f)
 			{

@@ -105,12 +105,12 @@ public class SoundManager : MonoBehaviour {
 						volume *= 2f;
 					}
 					// Adding the Audio source component
-					AudioSource soundInstance = (AudioSource) target.AddComponent(typeof(AudioSource));
-					soundInstance.loop = false;
-					soundInstance.PlayOneShot(sound, volume);
-					soundInstance.dopplerLevel = 0f;
+					AudioSource targetSoundInstance = (AudioSource) target.AddComponent(typeof(AudioSource));
+					targetSoundInstance.loop = false;
+					targetSoundInstance.PlayOneShot(sound, volume);
+					targetSoundInstance.dopplerLevel = 0f;
 					// Destroying the player component
-					Destroy(soundInstance, sound.length);
+					Destroy(targetSoundInstance, sound.length);
 				} else {
 					// Play the one shot of the sound
 					soundInstance.loop = false;
@@ -193,7 +193,7 @@ public class SoundManager : MonoBehaviour {
 
 	public float GetMusicTime() {
 		if (musicInstance != null && musicInstance.clip != null) {
-			return ( (float)musicInstance.timeSamples / (float)musicInstance.clip.frequency );
+			return ( (float)musicInstance.timeSamples / musicInstance.clip.frequency );
 		}
 		return 0.0f;
 	}

@@ -18,11 +18,11 @@ public class Timer : MonoBehaviour {
 		// 02:05.
 		Singleton<GameManager>.Instance.SetCurrentTime( Singleton<GameManager>.Instance.GetCurrentTime() + Time.deltaTime );
 		
-		float val1 = Mathf.Floor(Singleton<GameManager>.Instance.GetCurrentTime()/60);
-		float val2 = Mathf.Floor(Singleton<GameManager>.Instance.GetCurrentTime() % 60);
-		string strMinites = val1.ToString("00");
-		string strSecond = val2.ToString("00");
+		float minutes = Mathf.Floor(Singleton<GameManager>.Instance.GetCurrentTime()/60);
+		float seconds = Mathf.Floor(Singleton<GameManager>.Instance.GetCurrentTime() % 60);
+		string strMinutes = minutes.ToString("00");
+		string strSeconds = seconds.ToString("00");
 		
-		myLabel.text = "TIME " + strMinites + ":" +strSecond;
+		myLabel.text = "TIME " + strMinutes + ":" +strSeconds;
 	}
 }

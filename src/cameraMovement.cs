@@ -29,17 +29,17 @@ public class cameraMovement : MonoBehaviour
 		// The first drag event only records the pointer position.
 		if (this.mouseX != 0f && this.mouseY != 0f)
 		{
-			float num = UnityEngine.Input.mousePosition.x - this.mouseX;
+			float turn = UnityEngine.Input.mousePosition.x - this.mouseX;
 			// The per-event turn is clamped to plus or minus turnSpeedLimit.
-			if (num >= this.turnSpeedLimit)
+			if (turn >= this.turnSpeedLimit)
 			{
-				num = this.turnSpeedLimit;
+				turn = this.turnSpeedLimit;
 			}
-			else if (num <= -this.turnSpeedLimit)
+			else if (turn <= -this.turnSpeedLimit)
 			{
-				num = -this.turnSpeedLimit;
+				turn = -this.turnSpeedLimit;
 			}
-			SmoothFollow.Instance.userRotationY += num;
+			SmoothFollow.Instance.userRotationY += turn;
 		}
 		this.mouseX = UnityEngine.Input.mousePosition.x;
 		this.mouseY = UnityEngine.Input.mousePosition.y;
