@@ -27,7 +27,7 @@ public class DeliveryText : MonoBehaviour {
 			label.enabled = true;
 			// Shows the count plus one; for example, currentGoals 0 with 3 areas reads Recovered
 			// 1/3.
-			label.text = "Recovered " + (int)(lastGoals + 1) + "/" + Singleton<GameManager>.Instance.goalAreas.Count;
+			label.text = "Recovered " + (lastGoals + 1) + "/" + Singleton<GameManager>.Instance.goalAreas.Count;
 		}
 		else{
 			label.enabled = false;

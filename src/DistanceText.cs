@@ -11,8 +11,7 @@ public class DistanceText : MonoBehaviour
 
 	private void Update()
 	{
-		float num = PlaneController.distance;
 		// Distance / 100 * 0.54, e.g. 1000 gives "5.40m"; "n2" adds group separators.
-		this.label.text = (num / 100f * 0.54f).ToString("n2") + "m";
+		this.label.text = (PlaneController.distance / 100f * 0.54f).ToString("n2") + "m";
 	}
 }

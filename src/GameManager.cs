@@ -151,7 +151,7 @@ public class GameManager : Singleton<GameManager>
 			} while (loadingTime < 3 && interstitialPending);
 		}
 
-		AsyncOperation asyncOperation = (AsyncOperation)Application.LoadLevelAdditiveAsync("MainMenu");
+		AsyncOperation asyncOperation = Application.LoadLevelAdditiveAsync("MainMenu");
 		
 		// loading the main map of the game
 		do {
@@ -215,7 +215,7 @@ public class GameManager : Singleton<GameManager>
 			} while (loadingTime < 3 && interstitialPending); // 3 secs min for pop
 		}
 
-		AsyncOperation asyncOperation = (AsyncOperation)Application.LoadLevelAdditiveAsync("MapContain");
+		AsyncOperation asyncOperation = Application.LoadLevelAdditiveAsync("MapContain");
 		
 		// loading the main map of the game
 		do {
@@ -223,7 +223,7 @@ public class GameManager : Singleton<GameManager>
 			yield return null;
 		} while (!asyncOperation.isDone);
 		
-		asyncOperation = (AsyncOperation)Application.LoadLevelAdditiveAsync("Level" + GameManager.Instance.currentLevelIndex.ToString("000"));
+		asyncOperation = Application.LoadLevelAdditiveAsync("Level" + GameManager.Instance.currentLevelIndex.ToString("000"));
 		
 		// loading the main map of the game
 		do {
@@ -266,7 +266,7 @@ public class GameManager : Singleton<GameManager>
 			} while (loadingTime < 3 && interstitialPending); // 3 secs min for pop
 		}
 		
-		AsyncOperation asyncOperation = (AsyncOperation)Application.LoadLevelAdditiveAsync("MainMenu");
+		AsyncOperation asyncOperation = Application.LoadLevelAdditiveAsync("MainMenu");
 		
 		// loading the main map of the game
 		do {

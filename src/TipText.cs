@@ -84,13 +84,9 @@ public class TipText : MonoBehaviour
 	//when a tool tip is finished, remove it
 	private void hide (int id)
 	{
-		UILabel tempLabel = labels [id];
-		
-		UISprite tempArrow = arrows [id];
-		
 		// Label and arrow fade together by 0.01 plus delta each frame; at 60 fps that is about
 		// 0.027, roughly 38 frames.
-		tempLabel.alpha = tempArrow.alpha -= 0.01f + ( Time.deltaTime * 1) ;
+		labels [id].alpha = arrows [id].alpha -= 0.01f + ( Time.deltaTime * 1) ;
 		
 		// Removing an entry shifts the later ones down by one index.
 		if (labels[id].alpha <= 0) {
