@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 19-26: sound, vehicle and colour, car controls, level props, effects, Util and ConnectionMGR.
+/// Sound, vehicle and colour, car controls, level props, effects, Util and ConnectionMGR.
 /// </summary>
 public class ExtrasTests : Scene
 {

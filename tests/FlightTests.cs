@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 11-18 in the start's level: flying, tilt control, crashes, checkpoints, airport goals, goal areas, camera and HUD.
+/// The start's level: flying, tilt control, crashes, checkpoints, airport goals, goal areas, camera and HUD.
 /// </summary>
 public class FlightTests : Scene
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-10: boot, level selection, loading, victory, defeat, menu, progress, the back key, states and windows.
+/// Boot, level selection, loading, victory, defeat, menu, progress, the back key, states and windows.
 /// </summary>
 public class GameFlowTests : Scene
 {
